@@ -1,5 +1,4 @@
 using System.IO;
-using System.Runtime.CompilerServices;
 using MinoTia.DocumentManagement.Common.Controls;
 using MinoTia.DocumentManagement.Imaging.Properties;
 using System.Windows.Forms;
@@ -106,15 +105,7 @@ namespace MinoTia.DocumentManagement.Viewers
             Open();
         }
 
-        private event ViewerDiscardedEventHandler viewerDiscardedEvent;
-
-        public event ViewerDiscardedEventHandler ViewerDiscarded
-        {
-            [MethodImpl(MethodImplOptions.Synchronized)]
-            add { viewerDiscardedEvent += value; }
-            [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { viewerDiscardedEvent -= value; }
-        }
+        public event ViewerDiscardedEventHandler ViewerDiscarded;
 
         public IDocumentViewerLite CreateNewDocumentViewerLite()
         {
@@ -133,8 +124,8 @@ namespace MinoTia.DocumentManagement.Viewers
 
         protected void OnViewerDiscarded(ViewerDiscardedEventArgs e)
         {
-            if (viewerDiscardedEvent != null)
-                viewerDiscardedEvent(this, e);
+            if (ViewerDiscarded != null)
+                ViewerDiscarded(this, e);
         }
 
         private bool DocumentChanged
