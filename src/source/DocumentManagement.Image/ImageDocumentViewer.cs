@@ -61,7 +61,7 @@ namespace MinoTia.DocumentManagement.Viewers
 
         public void Initialize(ITemplate template, IFile document, DMContext data)
         {
-            this._document = document;
+            _document = document;
             _context = data;
         }
 
@@ -73,7 +73,7 @@ namespace MinoTia.DocumentManagement.Viewers
         public void Open()
         {
             _viewer = new FrmImageViewer(_document.Data);
-            _viewer.FormClosed += new FormClosedEventHandler(viewer_FormClosed);
+            _viewer.FormClosed += viewer_FormClosed;
             _viewer.Show();
         }
 
@@ -89,7 +89,7 @@ namespace MinoTia.DocumentManagement.Viewers
                     _previewControl = new PreviewControlBase(imageviewerControl, null, null);
                 }
 
-                ((ImageViewerControl)(_previewControl.Control)).ImageBytes = _document.Data;
+                ((ImageViewerControl)_previewControl.Control).ImageBytes = _document.Data;
 
                 return _previewControl;
             }
