@@ -92,7 +92,7 @@ namespace MinoTia.DocumentManagement.Viewers
         Icon Icon { get; }
         Common.Controls.IPreviewControl Preview { get; }
         event ViewerDiscardedEventHandler ViewerDiscarded;
-        void Initialize(ITemplate template, IFile document, DMContext data);
+        void Initialize(ITemplate template, IFile document, DMContext context);
         IFile CreateFile(byte[] data, string name);
         bool CanHandleFile(IFile file);
         void Open();

@@ -59,10 +59,10 @@ namespace MinoTia.DocumentManagement.Viewers
 
         private DMContext _context;
 
-        public void Initialize(ITemplate template, IFile document, DMContext data)
+        public void Initialize(ITemplate template, IFile document, DMContext context)
         {
             _document = document;
-            _context = data;
+            _context = context;
         }
 
         public void New()
