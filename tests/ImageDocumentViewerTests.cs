@@ -17,6 +17,7 @@ namespace MinoTia.DocumentManagement.Viewers.Tests
             var file = _viewer.CreateFile(null, "a.TIF");
 
             Assert.Equal(new[] { "Generic Image", "image/tiff", "IMAGING", "34108-1" }, new[] { file.FormatCode, file.MimeType, file.ClassCode, ((CV)file.Properties["typeCode"]).Code });
+            Assert.Equal(new[] { "image/jpeg", "image/bmp" }, new[] { _viewer.CreateFile(null, "a.jpg").MimeType, _viewer.CreateFile(null, "a.BMP").MimeType });
             Assert.True(_viewer.CanHandleFile(file));
             Assert.False(_viewer.CanHandleFile(DocumentManagementUtility.CreateFile(null, "a", "PDF", null, null)));
         }
